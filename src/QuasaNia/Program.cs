@@ -28,7 +28,7 @@ namespace ClearCache
 
         private static void Clear()
         {
-            var connectionString = $"data source=dat.db";
+            var connectionString = "data source=dat.db";
             try
             {
                 using (var sqliteConnection = new SQLiteConnection(connectionString))
